@@ -41,7 +41,7 @@ public static class Program
 			Console.WriteLine("quit");
 	}
 
-	static void Execute(string line)
+	public static void Execute(string line)
 	{
 		int space = line.IndexOf(' ');
 		string command = space < 0 ? line : line.Substring(0, space);

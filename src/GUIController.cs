@@ -119,6 +119,8 @@ public class GUIController : MonoBehaviour {
 			if (m_CurrentHappinessLevel >= Game_Props.m_GameLogic.HappinessToGetStars [i]) {
 				numOfStars++;
 				Stars [i].SetActive (true);
+				LevelComplateButton.GetComponent<Image> ().material = null;
+				LevelComplateButton.transform.GetChild (0).GetComponent<Image> ().material = null;
 			} else {
 				Stars [i].SetActive (false);
 			}

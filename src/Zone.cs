@@ -96,8 +96,7 @@ public class Zone : MonoBehaviour {
         int count = 0;
 
         for (int i = 0; i < m_SpawnedObject.Count; i++) {
-            // This reduces to m_TempCapacity; e.g. capacity 10, temp 4 gives 10 - (10 - 4) = 4.
-            count += m_SpawnedObject[i].GetComponent<ParkObject>().m_Capacity - (m_SpawnedObject[i].GetComponent<ParkObject>().m_Capacity - m_SpawnedObject[i].GetComponent<ParkObject>().m_TempCapacity);
+            count += m_SpawnedObject[i].GetComponent<ParkObject>().m_Capacity - m_SpawnedObject[i].GetComponent<ParkObject>().m_TempCapacity;
         }
 
         return count;

@@ -22,6 +22,24 @@ static class Session
 		return output.ToString();
 	}
 
+	// More commands on the scene that is loaded now.
+	public static string Then(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			foreach (string line in commands)
+				Program.Execute(line);
+		}
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
+	public static bool Shown(string name) { return GameObject.Find(name) != null; }
+	public static string State(string name) { return Find<Animator>(name).state; }
+
 	// A level opened from the menu, after the tutorial has been played.
 	public static string Level(int n, params string[] commands)
 	{
