@@ -82,8 +82,8 @@ public static class Program
 				float d = numbers.Length == 1 ? numbers[0] : 0;
 				Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
 				Input.SetTouches(
-					new Touch { position = centre - new Vector2(50 + d / 2, 0), deltaPosition = new Vector2(-d / 2, 0) },
-					new Touch { position = centre + new Vector2(50 + d / 2, 0), deltaPosition = new Vector2(d / 2, 0) });
+					new Touch { position = centre - new Vector2(100 + d / 2, 0), deltaPosition = new Vector2(-d / 2, 0) },
+					new Touch { position = centre + new Vector2(100 + d / 2, 0), deltaPosition = new Vector2(d / 2, 0) });
 				Engine.Frame();
 				break;
 			case "key":
@@ -166,7 +166,7 @@ public static class Program
 		switch (c)
 		{
 			case Text t: return " text \"" + t.text.Replace("\n", "\\n") + "\"";
-			case Image i: return i.material.name == "Default UI Material" ? "" : " image " + i.material.name;
+			case Image i: return (i.material.name == "Default UI Material" ? "" : " image " + i.material.name) + (i.color == Color.white ? "" : " " + i.color);
 			case SpriteRenderer s: return s.sprite == null ? "" : " sprite " + s.sprite.name + " " + s.color;
 			case Animator a: return " animator " + a.state + (a.enabled ? "" : " (off)");
 			case AudioSource a: return a.isPlaying ? " playing " + a.clip.name : "";

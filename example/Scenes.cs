@@ -46,6 +46,7 @@ public static class Scenes
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
 		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 

@@ -43,17 +43,13 @@ static class Session
 	// A level opened from the menu, after the tutorial has been played.
 	public static string Level(int n, params string[] commands)
 	{
-		string[] open = { "wait 1.5", "click Play_Button", n > 8 ? "click Next_Button" : "wait 0", n > 16 ? "wait 0.5" : "wait 0", n > 16 ? "click Next_Button" : "wait 0", "click " + n, "wait 40" };
-		return Run("ShouldPlayTutorial=1\nUnlockedLevelCount=24\n", Concat(open, commands));
+		string[] all = new string[commands.Length + 4];
+		new[] { "wait 1.5", "click Play_Button", "click " + n, "wait 40" }.CopyTo(all, 0);
+		commands.CopyTo(all, 4);
+		return Run("ShouldPlayTutorial=1\nUnlockedLevelCount=24\n", all);
 	}
 
-	static string[] Concat(string[] a, string[] b)
-	{
-		string[] all = new string[a.Length + b.Length];
-		a.CopyTo(all, 0);
-		b.CopyTo(all, a.Length);
-		return all;
-	}
+	public static string Budget { get { return Find<UnityEngine.UI.Text>("Budget_Text").text; } }
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 }

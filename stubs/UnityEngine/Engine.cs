@@ -76,6 +76,7 @@ namespace UnityEngine
 			Time.deltaTime = 0;
 			Time.realtimeSinceStartup = 0;
 			Application.targetFrameRate = 0;
+			Random.InitState(1);
 			Input.Clear();
 		}
 
@@ -323,7 +324,7 @@ namespace UnityEngine
 		static void Triggers()
 		{
 			List<Collider> colliders = LiveObjects().SelectMany(go => go.m_Components.OfType<Collider>()).Where(c => c.enabled).ToList();
-			var now = new HashSet<(Collider, Collider)>();
+			var now = new List<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
@@ -331,7 +332,7 @@ namespace UnityEngine
 					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps(b))
 						now.Add((a, b));
 				}
-			foreach ((Collider a, Collider b) in now.ToList())
+			foreach ((Collider a, Collider b) in now)
 				if (!s_Touching.Contains((a, b)))
 				{
 					foreach (MonoBehaviour m in a.gameObject.m_Components.OfType<MonoBehaviour>().ToList())

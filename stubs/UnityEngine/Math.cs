@@ -148,6 +148,7 @@ namespace UnityEngine
 			if (this == white) return "white";
 			if (this == red) return "red";
 			if (this == green) return "green";
+			if (this == yellow) return "yellow";
 			return "rgba(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")";
 		}
 	}
