@@ -26,5 +26,11 @@ public class FaultTests
 		for (int i = 0; i < 60 && zone.m_SpawnedObject[0].GetComponent<ParkObject>().m_TempCapacity > 0; i++)
 			Then("wait 1");
 		Assert.Equal(2, zone.GetHumanCount());
+
+		// Seats fill from the front: the first visitor takes Seat_1, the next Seat_2.
+		Then("wait 8");
+		Transform seats = zone.m_SpawnedObject[0].transform.GetChild(0);
+		Assert.Equal("Boy", seats.GetChild(0).GetChild(0).name);
+		Assert.Equal(1, seats.GetChild(1).childCount);
 	}
 }

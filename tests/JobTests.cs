@@ -247,6 +247,7 @@ public class JobTests
 	{
 		Run("", "wait 1.5", "click Play_Button", "click 1", "wait 30");
 		Assert.Equal("Level_Tutorial", Application.loadedLevelName);
+		Assert.Equal("Tutorial", Find<Text>("M_LevelName").text);
 		Assert.False(Find<CameraDragZoom>("CameraPoint").isEnabled);
 		Then("wait 3");
 		Assert.True(Find<Animator>("CameraPoint").enabled);
