@@ -176,6 +176,6 @@ namespace UnityEngine
 		// The upper bound is left out.
 		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
 		// The upper bound is included.
-		public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + s_Random.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min); }
 	}
 }
