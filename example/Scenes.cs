@@ -27,7 +27,7 @@ public static class Scenes
 		("Boy", 0, -30), ("Girl", 1, 30), ("Dad", 0, -34), ("Mom", 1, 26), ("Granny", 0, -26), ("Punk", 1, 34),
 	};
 
-	static Material s_Desaturate;
+	static readonly Material s_Desaturate = new Material { name = "Desaturate_M" };
 
 	public static void Register()
 	{
@@ -108,7 +108,6 @@ public static class Scenes
 
 	static void MainMenuScene()
 	{
-		s_Desaturate = new Material { name = "Desaturate_M" };
 		SoundManager sounds = Sounds();
 		GameObject music = Make("GameMusic");
 		music.AddComponent<AudioSource>();
@@ -154,7 +153,6 @@ public static class Scenes
 	// One layout for every level; level 0 is the tutorial. Budget and happiness follow n.
 	static void Level(int n)
 	{
-		s_Desaturate = new Material { name = "Desaturate_M" };
 		GameLogic logic = Make("GameLogic").AddComponent<GameLogic>();
 		logic.DB_Family = Table("DB_Family.csv");
 		logic.DB_Object = Table("DB_Object.csv");

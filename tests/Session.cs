@@ -14,25 +14,21 @@ static class Session
 	{
 		string path = Path.GetTempFileName();
 		File.WriteAllText(path, prefs);
-		TextWriter console = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try { Program.Run(new StringReader(string.Join("\n", commands)), path); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
+		return Capture(() => Program.Run(new StringReader(string.Join("\n", commands)), path));
 	}
 
 	// More commands on the scene that is loaded now.
 	public static string Then(params string[] commands)
 	{
+		return Capture(() => Array.ForEach(commands, Program.Execute));
+	}
+
+	static string Capture(Action run)
+	{
 		TextWriter console = Console.Out;
 		var output = new StringWriter();
 		Console.SetOut(output);
-		try
-		{
-			foreach (string line in commands)
-				Program.Execute(line);
-		}
+		try { run(); }
 		finally { Console.SetOut(console); }
 		return output.ToString();
 	}

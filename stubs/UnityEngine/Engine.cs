@@ -47,10 +47,7 @@ namespace UnityEngine
 				Console.WriteLine("scene " + name + " is not registered");
 				return;
 			}
-			foreach (GameObject go in Roots().ToList())
-				DestroyNow(go);
-			s_Touching.Clear();
-			m_ToDestroy.Clear();
+			Unload();
 			LoadedScene = name;
 			LoadedIndex = s_ByIndex.IndexOf(name);
 			Console.WriteLine("scene " + name);
@@ -61,13 +58,19 @@ namespace UnityEngine
 				Wake(go);
 		}
 
-		// Clears everything for a fresh run of the host (time, scale, input and the loaded scene).
-		public static void Reset()
+		// Destroys the loaded scene's objects, with their invokes and coroutines.
+		static void Unload()
 		{
 			foreach (GameObject go in Roots().ToList())
 				DestroyNow(go);
 			s_Touching.Clear();
 			m_ToDestroy.Clear();
+		}
+
+		// Clears everything for a fresh run of the host (time, scale, input and the loaded scene).
+		public static void Reset()
+		{
+			Unload();
 			s_PendingLoad = null;
 			LoadedScene = null;
 			QuitRequested = false;
@@ -392,17 +395,13 @@ namespace UnityEngine
 		}
 
 		static Dictionary<string, int> s_Values;
+		static Dictionary<string, int> Values { get { return s_Values ?? (s_Values = Read()); } }
 
-		public static int GetInt(string key)
-		{
-			s_Values = s_Values ?? Read();
-			return s_Values.TryGetValue(key, out int v) ? v : 0;
-		}
+		public static int GetInt(string key) { return Values.TryGetValue(key, out int v) ? v : 0; }
 
 		public static void SetInt(string key, int value)
 		{
-			s_Values = s_Values ?? Read();
-			s_Values[key] = value;
+			Values[key] = value;
 			if (path != null)
 				File.WriteAllLines(path, s_Values.Select(p => p.Key + "=" + p.Value));
 		}
