@@ -342,12 +342,14 @@ public class AI : MonoBehaviour
         if (OfNodeIndex < m_StartFightingDelta)
         {
           
-            // Wandering anger and pending resumes are cancelled for both visitors so neither walks
-            // off or flashes a bad emotion during the fight.
+            // Wandering anger, pending resumes and a pending hated-zone reaction are cancelled for
+            // both visitors so neither walks off or flashes a bad emotion during the fight.
             if (this.IsInvoking("StartGettingAngry"))
                 this.CancelInvoke("StartGettingAngry");
             if (humanAI.gameObject.GetComponent<AI>().IsInvoking("StartGettingAngry"))
                 humanAI.gameObject.GetComponent<AI>().CancelInvoke("StartGettingAngry");
+            this.StopCoroutine("ShowHatedObjectInZone");
+            humanAI.GetComponent<AI>().StopCoroutine("ShowHatedObjectInZone");
 
             if (this.IsInvoking("ResumeMovement"))
                 this.CancelInvoke("ResumeMovement");
@@ -369,6 +371,8 @@ public class AI : MonoBehaviour
                 this.CancelInvoke("StartGettingAngry");
             if (humanAI.gameObject.GetComponent<AI>().IsInvoking("StartGettingAngry"))
                 humanAI.gameObject.GetComponent<AI>().CancelInvoke("StartGettingAngry");
+            this.StopCoroutine("ShowHatedObjectInZone");
+            humanAI.GetComponent<AI>().StopCoroutine("ShowHatedObjectInZone");
 
             if (this.IsInvoking("ResumeMovement"))
                 this.CancelInvoke("ResumeMovement");
@@ -456,11 +460,13 @@ public class AI : MonoBehaviour
             Transform NextZone = m_InterestParkObjects[m_DestinationIndex].GetComponent<ParkObject>().m_Slot.GetComponent<Slot>().m_Zone.transform.GetChild(1);
 
             // The next object lies in the zone just scanned, so the visitor goes straight to it
-            // (or skips it if full) without walking back to the zone.
+            // (or skips it if full or in a zone it avoids) without walking back to the zone.
             if (OldZone.transform.position == NextZone.position)
             {                
+                int _HatedObjectLvl;
+                string _HatedObjectName;
                 // Если объект доступен то идти к нему иначе идти дальше
-                if (m_InterestParkObjects[m_DestinationIndex].GetComponent<ParkObject>().IsAvailable())
+                if (m_InterestParkObjects[m_DestinationIndex].GetComponent<ParkObject>().IsAvailable() && !DoesAIHateObjectInZone(NextZone.parent.GetComponent<Zone>(), out _HatedObjectLvl, out _HatedObjectName))
                 {
                     m_BrainState = BrainState.E_MovingToZoneObject;
                     StartCoroutine("MoveToInterestObject");

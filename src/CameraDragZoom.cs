@@ -119,7 +119,7 @@ public class CameraDragZoom : MonoBehaviour{
 		}
 		if (Input.GetAxis("Mouse ScrollWheel") > 0) {
 			//scrolling down
-			if(Camera.main.fieldOfView > 40)
+			if(Camera.main.fieldOfView >= 45)
 				Camera.main.fieldOfView -= 5;
 		}	
 	}
@@ -172,6 +172,8 @@ public class CameraDragZoom : MonoBehaviour{
 		}
 
 		_newPos.y = transform.position.y;
+		// A new target replaces the move still in progress.
+		StopCoroutine("Move");
 		StartCoroutine("Move", _newPos);
 	}
 	IEnumerator Move(Vector3 loc)

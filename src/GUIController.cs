@@ -103,9 +103,9 @@ public class GUIController : MonoBehaviour {
 
 	public void UpdateHappinessLevel(int humanMood, int LevelCompleteHappiness, int LevelLoseHappiness)
 	{
-		// Once an outcome is decided or a completion check is pending, later mood changes no
-		// longer move the score.
-		if (LevelCompleteMenu.activeSelf || GameOverMenu.activeSelf || Game_Props.m_IsGameOver || IsInvoking ("ShowLevelComplate")) {
+		// Once an outcome is decided or a completion check or menu is pending, later mood changes
+		// no longer move the score.
+		if (LevelCompleteMenu.activeSelf || GameOverMenu.activeSelf || Game_Props.m_IsGameOver || IsInvoking ("ShowLevelComplate") || IsInvoking ("ShowLevelComplateMenu")) {
 			return;
 		}
 		int previousValue = m_CurrentHappinessLevel;
@@ -173,6 +173,9 @@ public class GUIController : MonoBehaviour {
 	public void ShowgameOverMenu()
 	{
 		GameOverMenu.SetActive (true);
+		// A game-over menu without a Score_Board has no score to count.
+		if (ScoreText == null)
+			return;
 		Game_Props.m_GameLogic.m_SoundManager.PlayScoreCounterSound ();
 		InvokeRepeating ("CountScore", 0, 0.01f);
 	}
@@ -211,12 +214,12 @@ public class GUIController : MonoBehaviour {
 		}
 
 		if (Application.loadedLevelName != "Level_Tutorial") {
-			// Stars and the unlock count are written only when this run beats the saved stars.
-			// Level_24 writes no unlock, so the count never reaches 25.
+			// Stars and the unlock count are written only when this run beats the saved stars, and the
+			// count only when it grows. Level_24 writes no unlock, so the count never reaches 25.
 			if (PlayerPrefs.GetInt ("Level_" + (nextLevelIndx - 1).ToString () + "_Stars") < numOfStars) {
 				PlayerPrefs.SetInt ("Level_" + (nextLevelIndx - 1).ToString () + "_Stars", numOfStars);
 
-				if (Application.loadedLevelName != "Level_24") {
+				if (Application.loadedLevelName != "Level_24" && PlayerPrefs.GetInt ("UnlockedLevelCount") < nextLevelIndx) {
 					PlayerPrefs.SetInt ("UnlockedLevelCount", nextLevelIndx);
 				}
 			}
@@ -349,6 +352,7 @@ public class GUIController : MonoBehaviour {
 		// Pending completion checks and score counting are cancelled so they cannot fire into the
 		// fresh run.
 		CancelInvoke ("ShowLevelComplate");
+		CancelInvoke ("ShowLevelComplateMenu");
 		CancelInvoke ("CountScore");
 		Game_Props.m_GameLogic.m_SoundManager.ButtonClick ();
 

@@ -51,6 +51,7 @@ public class Human_Container : MonoBehaviour
     public void ResetAI()
     {
         StopCoroutine("Simulation");
+        CancelInvoke("CheckIfGateIsOpened");
         foreach (GameObject each in Humans)
             each.GetComponent<AI>().ResetToDefault();
     }

@@ -96,6 +96,7 @@ public class SoundManager : MonoBehaviour {
 	{
 		m_ScoreCounterAudio.clip = m_ScoreCounterAudioClip[Random.Range(0,m_ScoreCounterAudioClip.Length)];
 		m_ScoreCounterAudio.Play();
+		m_ScoreCounterDelta = 0;
 
 		// The repeat period is the frame time at the moment of the call, so the pitch updates
 		// roughly once per frame for as long as the counter runs.
@@ -128,8 +129,8 @@ public class SoundManager : MonoBehaviour {
 
 	void EvaluateCounter()
 	{
-		// The pitch is the curve sampled at the time summed over every EvaluateCounter call. For
-		// example, after 30 calls at 0.033 s the curve is read at about 1.0.
+		// The pitch is the curve sampled at the time summed over the EvaluateCounter calls since
+		// the sound started. For example, after 30 calls at 0.033 s the curve is read at about 1.0.
 		m_ScoreCounterDelta += Time.deltaTime;
 		m_ScoreCounterAudio.pitch = m_ScoreCounterCurve.Evaluate(m_ScoreCounterDelta);
 	}

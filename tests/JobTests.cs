@@ -163,7 +163,8 @@ public class JobTests
 	[Fact]
 	public void J10_HappinessAndOutcome()
 	{
-		Level(1, "click Seesaw", "tap Slot_1_1", "click Bench", "tap Slot_1_4", "click Swing", "tap Slot_3_1", "click Slide", "tap Slot_1_3", "click Start", "wait 70");
+		string[] park = { "click Seesaw", "tap Slot_1_1", "click Bench", "tap Slot_1_4", "click Swing", "tap Slot_3_1", "click Slide", "tap Slot_1_3", "click Start", "wait 70" };
+		Level("UnlockedLevelCount=1\n", 1, park);
 		GUIController gui = Find<GUIController>("GUI");
 		Assert.True(Shown("LevelCompleteMenu"));
 		Assert.Equal("Star_03", State("LevelCompleteMenu"));
@@ -174,6 +175,11 @@ public class JobTests
 
 		Assert.Contains("ExternalEval: window.open('https://www.facebook.com/dialog/feed?", Then("click Share"));
 		Assert.Contains("scene Level_2", Then("click Next", "wait 1.1"));
+
+		// Replaying an early level for more stars keeps the levels unlocked since.
+		Level("UnlockedLevelCount=5\nLevel_1_Stars=1\n", 1, park);
+		Assert.Equal(3, PlayerPrefs.GetInt("Level_1_Stars"));
+		Assert.Equal(5, PlayerPrefs.GetInt("UnlockedLevelCount"));
 	}
 
 	[Fact]
@@ -214,8 +220,15 @@ public class JobTests
 		Assert.Equal("Desaturate_M", gui.LevelComplateButton.GetComponent<Image>().material.name);
 		Assert.Equal(new Vector3(-30, 0, -44), GameObject.Find("Boy").transform.position);
 		Assert.Equal(2, Find<Zone>("Zone_1").m_SpawnedObject[0].GetComponent<ParkObject>().m_TempCapacity);
+		// The restarted run lets visitors out one per check again.
+		Then("click Start", "wait 6");
+		Assert.Single(Game_Props.m_GameLogic.HumanContainer.Humans, h => h.GetComponent<AI>().IsInSimulation);
 
 		Assert.Contains("scene MainMenu", Then("key Escape", "wait 1.1"));
+
+		// Everyone happy with a star schedules the complete menu; a restart before it opens cancels it.
+		Level(12, "click Caffe", "tap Slot_2_1", "click Start", "wait 50", "click Restart", "wait 10");
+		Assert.False(Shown("LevelCompleteMenu") || Game_Props.m_IsGameOver);
 	}
 
 	[Fact]
@@ -240,6 +253,9 @@ public class JobTests
 		Vector3 boy = GameObject.Find("Boy").transform.position;
 		Then("tap Boy", "wait 2");
 		Assert.True(Vector3.Distance(point.position, new Vector3(boy.x, 0, boy.z)) <= 1);
+		// A second tap while the camera still glides takes it to the new visitor.
+		Then("tap Boy", "tap Mom", "wait 3");
+		Assert.True(Vector3.Distance(point.position, new Vector3(26, 0, -44)) <= 1);
 	}
 
 	[Fact]

@@ -36,13 +36,16 @@ static class Session
 	public static bool Shown(string name) { return GameObject.Find(name) != null; }
 	public static string State(string name) { return Find<Animator>(name).state; }
 
-	// A level opened from the menu, after the tutorial has been played.
-	public static string Level(int n, params string[] commands)
+	// A level opened from the menu, after the tutorial has been played, with every level unlocked or
+	// with the progress given.
+	public static string Level(int n, params string[] commands) { return Level("UnlockedLevelCount=24\n", n, commands); }
+
+	public static string Level(string progress, int n, params string[] commands)
 	{
 		string[] all = new string[commands.Length + 4];
 		new[] { "wait 1.5", "click Play_Button", "click " + n, "wait 40" }.CopyTo(all, 0);
 		commands.CopyTo(all, 4);
-		return Run("ShouldPlayTutorial=1\nUnlockedLevelCount=24\n", all);
+		return Run("ShouldPlayTutorial=1\n" + progress, all);
 	}
 
 	public static string Budget { get { return Find<UnityEngine.UI.Text>("Budget_Text").text; } }
