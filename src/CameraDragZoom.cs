@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,13 +9,13 @@ using UnityEngine;
 public class CameraDragZoom : MonoBehaviour{
 
 	private Vector3 dragOrigin;
-	public Single perspectiveZoomSpeed = 0.5f;        // The rate of change of the field of view in perspective mode.
-	public Single perspectiveZoomSpeedAndroidWP = 0.5f;    // The rate of change of the field of view in perspective Android mode.
+	public float perspectiveZoomSpeed = 0.5f;        // The rate of change of the field of view in perspective mode.
+	public float perspectiveZoomSpeedAndroidWP = 0.5f;    // The rate of change of the field of view in perspective Android mode.
 	
-	public Boolean isEnabled = true;
+	public bool isEnabled = true;
 	
-	public Single dragSpeed = -10f;
-	public Int32 minX = -892, maxX = 1111, minZ = -880, maxZ = 1145;
+	public float dragSpeed = -10f;
+	public int minX = -892, maxX = 1111, minZ = -880, maxZ = 1145;
 	public Vector3 delta = Vector3.zero;
 	private Vector3 lastPos = Vector3.zero;
 	
@@ -125,23 +124,23 @@ public class CameraDragZoom : MonoBehaviour{
 	}
 	
 	
-	Boolean isWithinBorders(){
+	bool isWithinBorders(){
 		return isWithinLeftBorder() && isWithinBottomBorder() && isWithinRightBorder() && isWithinTopBorder();
 	}
 	
-	Boolean isWithinLeftBorder(){
+	bool isWithinLeftBorder(){
 		if(transform.position.x >= minX)	return true;
 		return false;
 	}
-	Boolean isWithinRightBorder(){
+	bool isWithinRightBorder(){
 		if(transform.position.x <= maxX)	return true;
 		return false;
 	}
-	Boolean isWithinTopBorder(){
+	bool isWithinTopBorder(){
 		if(transform.position.z <= maxZ)	return true;
 		return false;
 	}
-	Boolean isWithinBottomBorder(){
+	bool isWithinBottomBorder(){
 		if(transform.position.z >= minZ)	return true;
 		return false;
 	}

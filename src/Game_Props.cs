@@ -42,14 +42,14 @@ public class Game_Props : MonoBehaviour {
 		}
 		for (int i = 0; i < Objects.Length; i++) 
 		{
-			// Int32.Parse throws on an empty or non-numeric cell.
-			System.Int32 _value = System.Int32.Parse(CharToObjectsBihaviour[charIndx, i]);
+			// int.Parse throws on an empty or non-numeric cell.
+			int _value = int.Parse(CharToObjectsBihaviour[charIndx, i]);
 
 			relationToParkObject.Add(Objects[i],_value);
 		}
 		for (int i = 0; i < Chars.Length; i++) 
 		{
-			System.Int32  _value = System.Int32.Parse(CharToCharBihaviour[charIndx, i]);
+			int _value = int.Parse(CharToCharBihaviour[charIndx, i]);
 			relationToHumanAI.Add(Chars[i],_value);
 		}
 	}
