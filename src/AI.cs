@@ -334,12 +334,12 @@ public class AI : MonoBehaviour
         // The sum of both relations decides the outcome: below m_StartFightingDelta (default -10)
         // they fight, above m_StartPlayingDelta (default 10) they play, otherwise they pass.
         // Example: -6 and -7 give -13, a fight; 4 and 5 give 9, a pass.
-        int OfNodeIndex = _ThatToThisAI + _ThisToThatAI; // whether to start fighting or play
+        int _RelationSum = _ThatToThisAI + _ThisToThatAI; // whether to start fighting or play
 
         
          
 
-        if (OfNodeIndex < m_StartFightingDelta)
+        if (_RelationSum < m_StartFightingDelta)
         {
           
             // Wandering anger, pending resumes and a pending hated-zone reaction are cancelled for
@@ -364,7 +364,7 @@ public class AI : MonoBehaviour
             humanAI.GetComponent<AI>().UpdateMood();
             this.StartFighting(humanAI);
         }
-        else if (OfNodeIndex > m_StartPlayingDelta)
+        else if (_RelationSum > m_StartPlayingDelta)
         {
 
             if (this.IsInvoking("StartGettingAngry"))

@@ -108,9 +108,7 @@ public class GUIController : MonoBehaviour {
 		if (LevelCompleteMenu.activeSelf || GameOverMenu.activeSelf || Game_Props.m_IsGameOver || IsInvoking ("ShowLevelComplate") || IsInvoking ("ShowLevelComplateMenu")) {
 			return;
 		}
-		int previousValue = m_CurrentHappinessLevel;
-		previousValue += humanMood;
-		m_CurrentHappinessLevel = previousValue;
+		m_CurrentHappinessLevel += humanMood;
 
 		int numOfStars = 0;
 		// Star i lights when happiness reaches HappinessToGetStars[i]. Stars holds three entries,
@@ -129,20 +127,20 @@ public class GUIController : MonoBehaviour {
 		// The gauge swings at most 13.5 degrees either way. With completion at 10, happiness 5
 		// gives 360 - 6.75 = 353.25. With loss at -8, happiness -4 gives 13.5 * -4 / -8 = 6.75.
 		if (m_CurrentHappinessLevel >= 0) {
-			if(previousValue <= LevelCompleteHappiness)
+			if(m_CurrentHappinessLevel <= LevelCompleteHappiness)
 				HappyArrowAngleZ = 360f - (13.5f * m_CurrentHappinessLevel) / LevelCompleteHappiness;
 		} 
-		else if (previousValue >= LevelLoseHappiness) {
+		else if (m_CurrentHappinessLevel >= LevelLoseHappiness) {
 			HappyArrowAngleZ  = (13.5f * m_CurrentHappinessLevel) / LevelLoseHappiness ;
 		} 
 
 
 		// Completion is only scheduled here. ShowLevelComplate rechecks after 4 s, so dropping
 		// below the target in the meantime shows nothing.
-		if ( previousValue >= LevelCompleteHappiness) {
+		if ( m_CurrentHappinessLevel >= LevelCompleteHappiness) {
 			Invoke("ShowLevelComplate",4);
 		}  
-		else if (previousValue <= LevelLoseHappiness) {
+		else if (m_CurrentHappinessLevel <= LevelLoseHappiness) {
 			InGameMenu.SetActive (false);
 			Game_Props.m_IsGameOver = true;
 			Game_Props.m_GameLogic.m_SoundManager.PlayGameOverSound ();

@@ -43,16 +43,16 @@ public class ParkObject : MonoBehaviour
     /// deleteProp
     public void Delete()
     {
-        Slot IsTouchedSlot = m_Slot.GetComponent<Slot>();
+        Slot TouchedSlot = m_Slot.GetComponent<Slot>();
 
         // Removing one of these two kinds frees every slot of its zone, not only its own.
         if (m_ObjectName == "Theater" || m_ObjectName == "Caffe")
-            foreach (GameObject each in IsTouchedSlot.m_Zone.m_Slots)
+            foreach (GameObject each in TouchedSlot.m_Zone.m_Slots)
                 each.GetComponent<Slot>().IsAvailable = true;
 
-        IsTouchedSlot.IsAvailable = true;
+        TouchedSlot.IsAvailable = true;
 
-        IsTouchedSlot.m_Zone.m_SpawnedObject.Remove(this.gameObject);
+        TouchedSlot.m_Zone.m_SpawnedObject.Remove(this.gameObject);
 
         Destroy(this.gameObject);
     }
