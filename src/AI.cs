@@ -346,15 +346,15 @@ public class AI : MonoBehaviour
             // both visitors so neither walks off or flashes a bad emotion during the fight.
             if (this.IsInvoking("StartGettingAngry"))
                 this.CancelInvoke("StartGettingAngry");
-            if (humanAI.gameObject.GetComponent<AI>().IsInvoking("StartGettingAngry"))
-                humanAI.gameObject.GetComponent<AI>().CancelInvoke("StartGettingAngry");
+            if (humanAI.GetComponent<AI>().IsInvoking("StartGettingAngry"))
+                humanAI.GetComponent<AI>().CancelInvoke("StartGettingAngry");
             this.StopCoroutine("ShowHatedObjectInZone");
             humanAI.GetComponent<AI>().StopCoroutine("ShowHatedObjectInZone");
 
             if (this.IsInvoking("ResumeMovement"))
                 this.CancelInvoke("ResumeMovement");
-            if (humanAI.gameObject.GetComponent<AI>().IsInvoking("ResumeMovement"))
-                humanAI.gameObject.GetComponent<AI>().CancelInvoke("ResumeMovement");
+            if (humanAI.GetComponent<AI>().IsInvoking("ResumeMovement"))
+                humanAI.GetComponent<AI>().CancelInvoke("ResumeMovement");
 
 
             // Each visitor's mood is set from its own relation to the other, not from the sum.
@@ -369,15 +369,15 @@ public class AI : MonoBehaviour
 
             if (this.IsInvoking("StartGettingAngry"))
                 this.CancelInvoke("StartGettingAngry");
-            if (humanAI.gameObject.GetComponent<AI>().IsInvoking("StartGettingAngry"))
-                humanAI.gameObject.GetComponent<AI>().CancelInvoke("StartGettingAngry");
+            if (humanAI.GetComponent<AI>().IsInvoking("StartGettingAngry"))
+                humanAI.GetComponent<AI>().CancelInvoke("StartGettingAngry");
             this.StopCoroutine("ShowHatedObjectInZone");
             humanAI.GetComponent<AI>().StopCoroutine("ShowHatedObjectInZone");
 
             if (this.IsInvoking("ResumeMovement"))
                 this.CancelInvoke("ResumeMovement");
-            if (humanAI.gameObject.GetComponent<AI>().IsInvoking("ResumeMovement"))
-                humanAI.gameObject.GetComponent<AI>().CancelInvoke("ResumeMovement");
+            if (humanAI.GetComponent<AI>().IsInvoking("ResumeMovement"))
+                humanAI.GetComponent<AI>().CancelInvoke("ResumeMovement");
 
             Mood = _ThatToThisAI;
             UpdateMood();
@@ -389,7 +389,7 @@ public class AI : MonoBehaviour
         {
             // If either visitor is already getting angry, they pass without their mood being
             // changed.
-            if (this.IsInvoking("StartGettingAngry") || humanAI.gameObject.GetComponent<AI>().IsInvoking("StartGettingAngry"))
+            if (this.IsInvoking("StartGettingAngry") || humanAI.GetComponent<AI>().IsInvoking("StartGettingAngry"))
             {
                 humanAI.GetComponent<AI>().Invoke("ResumeMovement", 1f);
                 this.Invoke("ResumeMovement", 1f);
@@ -442,7 +442,7 @@ public class AI : MonoBehaviour
             else
             {
                 m_BrainState = BrainState.E_MovingToZone;
-                MoveToNextInterestParkObject(_Zone.gameObject.transform.GetChild(1).gameObject);
+                MoveToNextInterestParkObject(_Zone.transform.GetChild(1).gameObject);
             }
         }
         else
@@ -530,17 +530,15 @@ public class AI : MonoBehaviour
         int _CommonZoneHatedLvl = 0;
         HatedObjectLvl = 0;
         HatedObjectName = string.Empty;
-        List<ParkObject> _ZoneObjects = new List<ParkObject>();
-
-        _ZoneObjects = zone.GetAllObjectsInZone();
+        List<ParkObject> _ZoneObjects = zone.GetAllObjectsInZone();
         for (int i = 0; i < _ZoneObjects.Count; ++i)
         {
-            if (HatedObjectLvl >= RelationToParkObjects[_ZoneObjects[i].GetComponent<ParkObject>().m_ObjectName])
+            if (HatedObjectLvl >= RelationToParkObjects[_ZoneObjects[i].m_ObjectName])
             {
-                HatedObjectLvl = RelationToParkObjects[_ZoneObjects[i].GetComponent<ParkObject>().m_ObjectName];
-                HatedObjectName = _ZoneObjects[i].GetComponent<ParkObject>().m_ObjectName;
+                HatedObjectLvl = RelationToParkObjects[_ZoneObjects[i].m_ObjectName];
+                HatedObjectName = _ZoneObjects[i].m_ObjectName;
             }
-            _CommonZoneHatedLvl += RelationToParkObjects[_ZoneObjects[i].GetComponent<ParkObject>().m_ObjectName];
+            _CommonZoneHatedLvl += RelationToParkObjects[_ZoneObjects[i].m_ObjectName];
         }
 
         return _CommonZoneHatedLvl < 0 ? true : false;

@@ -396,7 +396,7 @@ public class GUIController : MonoBehaviour {
 
 		} else {
 			m_Mode = EditorMode.E_DeleteMode;
-			foreach (Transform child in EditModeMenu.transform.GetChild(3).GetChild(2).transform) {
+			foreach (Transform child in EditModeMenu.transform.GetChild(3).GetChild(2)) {
 				child.GetComponent<Image> ().color = Color.white;
 			}
 			Game_Props.m_GameLogic.AnimateParkObject ();
@@ -488,7 +488,7 @@ public class GUIController : MonoBehaviour {
 	public void StartSimulation()
 	{
 
-		foreach (Transform child in EditModeMenu.transform.GetChild(3).GetChild(2).transform) {
+		foreach (Transform child in EditModeMenu.transform.GetChild(3).GetChild(2)) {
 			child.GetComponent<Image> ().color = Color.white;
 		}
 		Game_Props.m_GameLogic.m_SoundManager.ButtonClick();

@@ -224,8 +224,7 @@ public class GameLogic : MonoBehaviour {
 	{
 		foreach(GameObject _zone in Zones)
 		{
-			List<ParkObject> _ObjectList = new List<ParkObject>();
-			_ObjectList = _zone.GetComponent<Zone>().GetAllObjectsInZone();
+			List<ParkObject> _ObjectList = _zone.GetComponent<Zone>().GetAllObjectsInZone();
 			// This returns true as soon as any zone holds an object.
 			if(_ObjectList.Count > 0)
 			{

@@ -87,8 +87,7 @@ public class ParkObject : MonoBehaviour
         {
             // The next interval is the clip's length plus a random pause, so sounds do not
             // overlap; without a clip only the pause is returned.
-            float ReturnNewTimeInterval = GetComponent<AudioSource>().clip.length + Random.Range(SoundPlayTimeDelta.x, SoundPlayTimeDelta.y);
-            return ReturnNewTimeInterval;
+            return GetComponent<AudioSource>().clip.length + Random.Range(SoundPlayTimeDelta.x, SoundPlayTimeDelta.y);
         }
         else
             return Random.Range(SoundPlayTimeDelta.x, SoundPlayTimeDelta.y); // if failed 

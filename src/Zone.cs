@@ -18,7 +18,7 @@ public class Zone : MonoBehaviour {
     /// reach zone data.
     /// </summary>
     void Awake () {
-        foreach (Transform objs in transform.GetChild(0).transform) {
+        foreach (Transform objs in transform.GetChild(0)) {
             m_Slots.Add(objs.gameObject);
             objs.GetComponent<Slot>().m_Zone = this;
         }
