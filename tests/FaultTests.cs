@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 using static Session;
 
-// The faults that issue 4 mended.
+// Two mended faults: the Level Complete button stays shut until a star is lit, and a zone counts
+// the seats taken.
 public class FaultTests
 {
 	[Fact]
