@@ -311,10 +311,10 @@ public class AI : MonoBehaviour
 
         // Each visitor's relation to the other is read from its own table; a missing name throws
         // KeyNotFoundException.
-        int _ThatToThisAI = RelationToHumanAI[humanAI.name];
-        int _ThisToThatAI = humanAI.GetComponent<AI>().RelationToHumanAI[this.gameObject.name];
+        int _ThisToThatAI = RelationToHumanAI[humanAI.name];
+        int _ThatToThisAI = humanAI.GetComponent<AI>().RelationToHumanAI[this.gameObject.name];
 
-        if (_ThatToThisAI == 0 && _ThisToThatAI == 0)
+        if (_ThisToThatAI == 0 && _ThatToThisAI == 0)
         {
             if (IsInSimulation)
             {
@@ -334,7 +334,7 @@ public class AI : MonoBehaviour
         // The sum of both relations decides the outcome: below m_StartFightingDelta (default -10)
         // they fight, above m_StartPlayingDelta (default 10) they play, otherwise they pass.
         // Example: -6 and -7 give -13, a fight; 4 and 5 give 9, a pass.
-        int _RelationSum = _ThatToThisAI + _ThisToThatAI; // whether to start fighting or play
+        int _RelationSum = _ThisToThatAI + _ThatToThisAI; // whether to start fighting or play
 
         
          
@@ -358,9 +358,9 @@ public class AI : MonoBehaviour
 
 
             // Each visitor's mood is set from its own relation to the other, not from the sum.
-            Mood = _ThatToThisAI;
+            Mood = _ThisToThatAI;
             UpdateMood();
-            humanAI.GetComponent<AI>().Mood = _ThisToThatAI;
+            humanAI.GetComponent<AI>().Mood = _ThatToThisAI;
             humanAI.GetComponent<AI>().UpdateMood();
             this.StartFighting(humanAI);
         }
@@ -379,9 +379,9 @@ public class AI : MonoBehaviour
             if (humanAI.GetComponent<AI>().IsInvoking("ResumeMovement"))
                 humanAI.GetComponent<AI>().CancelInvoke("ResumeMovement");
 
-            Mood = _ThatToThisAI;
+            Mood = _ThisToThatAI;
             UpdateMood();
-            humanAI.GetComponent<AI>().Mood = _ThisToThatAI;
+            humanAI.GetComponent<AI>().Mood = _ThatToThisAI;
             humanAI.GetComponent<AI>().UpdateMood();
             this.StartPlaying(humanAI);
         }
@@ -399,9 +399,9 @@ public class AI : MonoBehaviour
             else
             {
 
-                Mood = _ThatToThisAI;
+                Mood = _ThisToThatAI;
                 UpdateMood();
-                humanAI.GetComponent<AI>().Mood = _ThisToThatAI;
+                humanAI.GetComponent<AI>().Mood = _ThatToThisAI;
                 humanAI.GetComponent<AI>().UpdateMood();
                 humanAI.GetComponent<AI>().Invoke("ResumeMovement", 1f);
                 this.Invoke("ResumeMovement", 1f);
